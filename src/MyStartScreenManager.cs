@@ -135,6 +135,11 @@ public class MyStartScreenManager : MonoBehaviour {
 		// Apply Sound Config
 		ApplySoundConfig ();
 		OnLocalize();
+		if (verifyDailyFreeCoin ())
+		{
+			GameObject.Find ("SoundManager").GetComponent<MySoundManager> ().PlaySoundDailyFreeCoin ();
+			GameObject.Find ("GameManager").GetComponent<MyScreensLoader> ().OpenDialogBox (MyScreensEnum.DailyFreeCoinDialogBox);
+		}
 	}
 
 	/// <summary>
