@@ -58,7 +58,7 @@ public static class Localization
 
 	static List<string[]> Rows()
 	{
-		string path = Path.Combine(Path.GetDirectoryName(typeof(Localization).Assembly.Location), "Resources/Localization.csv");
+		string path = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Resources/Localization.csv");
 		return File.ReadAllLines(path, Encoding.UTF8).Where(line => line.Length > 0).Select(Split).ToList();
 	}
 

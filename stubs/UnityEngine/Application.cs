@@ -53,7 +53,7 @@ namespace UnityEngine
 
 		public static string streamingAssetsPath
 		{
-			get { return Path.Combine(Path.GetDirectoryName(typeof(Application).Assembly.Location), "StreamingAssets"); }
+			get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets"); }
 		}
 
 		public static SystemLanguage systemLanguage
