@@ -221,34 +221,14 @@ public static class Scene
 		messageManager.UILabelMessage = Label(message, "Message");
 		messageManager.OkButton = Button(message, "OkButton");
 
-		GameObject endLevel = NewScreen(camera, "EndLevelDialogBox");
-		MyEndLevelDialogBoxManager endLevelManager = endLevel.AddComponent<MyEndLevelDialogBoxManager>();
-		endLevelManager.Star1 = Child<UISprite>(endLevel, "Star1").gameObject;
-		endLevelManager.Star2 = Child<UISprite>(endLevel, "Star2").gameObject;
-		endLevelManager.Star3 = Child<UISprite>(endLevel, "Star3").gameObject;
-		endLevelManager.LabelCoin = EndDialog(endLevel, out endLevelManager.NextButton, out endLevelManager.Coin, out endLevelManager.Coin_InitialPosition);
-		endLevelManager.TopBarCoin = coinLabel.gameObject;
-		endLevelManager.LabelTopBarCoin = coinLabel;
-		endLevelManager.QuestionManager = questionManager;
-
-		GameObject endStage = NewScreen(camera, "EndStageDialogBox");
-		MyEndStageDialogBoxManager endStageManager = endStage.AddComponent<MyEndStageDialogBoxManager>();
-		endStageManager.LabelCoin = EndDialog(endStage, out endStageManager.NextButton, out endStageManager.Coin, out endStageManager.Coin_InitialPosition);
-		endStageManager.TopBarCoin = coinLabel.gameObject;
-		endStageManager.LabelTopBarCoin = coinLabel;
-		endStageManager.QuestionManager = questionManager;
-
-		GameObject endCategory = NewScreen(camera, "EndCategoryDialogBox");
-		MyEndCategoryDialogBoxManager endCategoryManager = endCategory.AddComponent<MyEndCategoryDialogBoxManager>();
-		endCategoryManager.LabelCoin = EndDialog(endCategory, out endCategoryManager.NextButton, out endCategoryManager.Coin, out endCategoryManager.Coin_InitialPosition);
-		endCategoryManager.TopBarCoin = coinLabel.gameObject;
-		endCategoryManager.LabelTopBarCoin = coinLabel;
-		endCategoryManager.QuestionManager = questionManager;
-
-		GameObject endGame = NewScreen(camera, "EndGameDialogBox");
-		MyEndGameDialogBoxManager endGameManager = endGame.AddComponent<MyEndGameDialogBoxManager>();
-		endGameManager.NextButton = Button(endGame, "NextButton");
-		endGameManager.QuestionManager = questionManager;
+		MyEndLevelDialogBoxManager endLevelManager = EndDialog<MyEndLevelDialogBoxManager>(camera, "EndLevelDialogBox", coinLabel, questionManager);
+		endLevelManager.Star1 = Child<UISprite>(endLevelManager.gameObject, "Star1").gameObject;
+		endLevelManager.Star2 = Child<UISprite>(endLevelManager.gameObject, "Star2").gameObject;
+		endLevelManager.Star3 = Child<UISprite>(endLevelManager.gameObject, "Star3").gameObject;
+		GameObject endLevel = endLevelManager.gameObject;
+		GameObject endStage = EndDialog<MyEndStageDialogBoxManager>(camera, "EndStageDialogBox", coinLabel, questionManager).gameObject;
+		GameObject endCategory = EndDialog<MyEndCategoryDialogBoxManager>(camera, "EndCategoryDialogBox", coinLabel, questionManager).gameObject;
+		GameObject endGame = EndDialog<MyEndGameDialogBoxManager>(camera, "EndGameDialogBox", coinLabel, questionManager).gameObject;
 
 		GameObject language = NewScreen(camera, "SelectLanguageDialogBox");
 		List(language);
@@ -307,15 +287,28 @@ public static class Scene
 	}
 
 	/// <summary>
-	/// What the end-of-level, stage and category dialogs share: Next, the coin label and the coin
-	/// that flies to the top bar.
+	/// The end-of-level, stage, category and game dialogs: the fields that their managers have, set by
+	/// name as the inspector sets them (Next, the question manager, the coin label and the coin that
+	/// flies to the top bar's coin label).
 	/// </summary>
-	static UILabel EndDialog(GameObject dialog, out GameObject next, out GameObject coin, out GameObject coinStart)
+	static T EndDialog<T>(GameObject camera, string name, UILabel coinLabel, MyQuestionManager questionManager) where T : MonoBehaviour
 	{
-		next = Button(dialog, "NextButton");
-		coin = Child<UISprite>(dialog, "Coin").gameObject;
-		coin.SetActive(false);
-		coinStart = Child(dialog, "Coin_InitialPosition", false);
-		return Label(dialog, "LabelCoin");
+		GameObject dialog = NewScreen(camera, name);
+		T manager = dialog.AddComponent<T>();
+		Set(manager, "NextButton", () => Button(dialog, "NextButton"));
+		Set(manager, "QuestionManager", () => questionManager);
+		Set(manager, "LabelCoin", () => Label(dialog, "LabelCoin"));
+		Set(manager, "Coin", () => Child(dialog, "Coin", false));
+		Set(manager, "Coin_InitialPosition", () => Child(dialog, "Coin_InitialPosition", false));
+		Set(manager, "TopBarCoin", () => coinLabel.gameObject);
+		Set(manager, "LabelTopBarCoin", () => coinLabel);
+		return manager;
+	}
+
+	static void Set(object target, string fieldName, System.Func<object> value)
+	{
+		System.Reflection.FieldInfo field = target.GetType().GetField(fieldName);
+		if (field != null)
+			field.SetValue(target, value());
 	}
 }
