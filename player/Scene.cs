@@ -36,9 +36,12 @@ public static class Scene
 		return button;
 	}
 
-	static GameObject Prefab(string name)
+	static GameObject Prefab(string name, params System.Type[] components)
 	{
-		return Engine.MakePrefab(new GameObject(name));
+		GameObject prefab = Engine.MakePrefab(new GameObject(name));
+		foreach (System.Type type in components)
+			prefab.AddComponent(type);
+		return prefab;
 	}
 
 	static GameObject NewScreen(GameObject camera, string name)
@@ -49,13 +52,15 @@ public static class Scene
 	}
 
 	/// <summary>
-	/// A screen's list: "Scrollview" with its UIScrollBar, holding the "Grid".
+	/// A screen with a list: "Scrollview" with its UIScrollBar, holding the "Grid".
 	/// </summary>
-	static void List(GameObject screen)
+	static GameObject NewListScreen(GameObject camera, string name)
 	{
+		GameObject screen = NewScreen(camera, name);
 		GameObject scrollview = Child(screen, "Scrollview");
 		scrollview.AddComponent<UIScrollBar>();
 		Child<UIGrid>(scrollview, "Grid").maxPerLine = 1;
+		return screen;
 	}
 
 	static void CloseWithTopBarManager(GameObject dialog)
@@ -124,28 +129,18 @@ public static class Scene
 		startManager.TitleKorean = Child<UISprite>(start, "TitleKorean").gameObject;
 		startManager.TitlePortuguese = Child<UISprite>(start, "TitlePortuguese").gameObject;
 
-		GameObject chooseCategory = NewScreen(camera, "ChooseCategoryScreen");
-		List(chooseCategory);
-		GameObject categoryButton = Prefab("CategoryButton");
-		categoryButton.AddComponent<UIButton>();
-		Label(categoryButton, "Label");
-		chooseCategory.AddComponent<MyChooseCategoryScreenManager>().CategoryButton_Prefab = categoryButton;
+		GameObject chooseCategory = NewListScreen(camera, "ChooseCategoryScreen");
+		chooseCategory.AddComponent<MyChooseCategoryScreenManager>().CategoryButton_Prefab = Engine.MakePrefab(Button(null, "CategoryButton", ""));
 
-		GameObject chooseStage = NewScreen(camera, "ChooseStageScreen");
-		List(chooseStage);
-		GameObject stageButton = Prefab("StageButton");
-		stageButton.AddComponent<UIButton>();
+		GameObject chooseStage = NewListScreen(camera, "ChooseStageScreen");
+		GameObject stageButton = Prefab("StageButton", typeof(UIButton));
 		Label(stageButton, "StageLabel");
 		Child<UISlider>(stageButton, "ProgressBar");
 		stageButton.AddComponent<MyStageButtonManager>().progressBarText = Label(stageButton, "ProgressBarText");
 		chooseStage.AddComponent<MyChooseStageScreenManager>().StageButton_Prefab = stageButton;
 
-		GameObject chooseLevel = NewScreen(camera, "ChooseLevelScreen");
-		List(chooseLevel);
-		GameObject levelButton = Prefab("LevelButton");
-		levelButton.AddComponent<UIButton>();
-		Label(levelButton, "Label");
-		chooseLevel.AddComponent<MyChooseLevelScreenManager>().LevelButton_Prefab = levelButton;
+		GameObject chooseLevel = NewListScreen(camera, "ChooseLevelScreen");
+		chooseLevel.AddComponent<MyChooseLevelScreenManager>().LevelButton_Prefab = Engine.MakePrefab(Button(null, "LevelButton", ""));
 
 		GameObject play = NewScreen(camera, "PlayScreen");
 		play.AddComponent<MySwipeInputManager>();
@@ -161,16 +156,12 @@ public static class Scene
 		playManager.Grid_Container = Child<UISprite>(play, "Grid_Container").gameObject;
 		playManager.Grid = Child<UIGrid>(playManager.Grid_Container, "Grid").gameObject;
 		playManager.Block_Container = Child(playManager.Grid_Container, "Block_Container");
-		playManager.Tile_Normal = Prefab("Tile_Normal");
-		playManager.Tile_Normal.AddComponent<UISprite>();
-		playManager.Tile_Blocked = Prefab("Tile_Blocked");
-		playManager.Tile_Blocked.AddComponent<UISprite>();
+		playManager.Tile_Normal = Prefab("Tile_Normal", typeof(UISprite));
+		playManager.Tile_Blocked = Prefab("Tile_Blocked", typeof(UISprite));
 		Child<UISprite>(playManager.Tile_Blocked, "Blocked");
-		playManager.Tile_Arrive = Prefab("Tile_Arrive");
-		playManager.Tile_Arrive.AddComponent<UISprite>();
+		playManager.Tile_Arrive = Prefab("Tile_Arrive", typeof(UISprite));
 		Child<UISprite>(playManager.Tile_Arrive, "Target");
-		playManager.Block = Prefab("Block");
-		playManager.Block.AddComponent<UISprite>();
+		playManager.Block = Prefab("Block", typeof(UISprite));
 		playManager.Block.AddComponent<MyBlockManager>().ArrivedSprite = Child<UISprite>(playManager.Block, "Arrived");
 		playManager.PlayScreenBottom = Child(play, "PlayScreenBottom");
 		playManager.RestartButton = Button(playManager.PlayScreenBottom, "RestartButton");
@@ -179,15 +170,12 @@ public static class Scene
 		playManager.InstructionLabel = Label(playManager.PlayScreenInstruction, "InstructionLabel");
 		playManager.waitImage = Child(play, "WaitImage", false);
 
-		GameObject inAppAd = NewScreen(camera, "InAppAdScreen");
-		List(inAppAd);
+		GameObject inAppAd = NewListScreen(camera, "InAppAdScreen");
 		MyInAppAdManager inAppAdManager = inAppAd.AddComponent<MyInAppAdManager>();
 		inAppAdManager.BackButton = Button(inAppAd, "BackButton");
 		inAppAdManager.lbl_verifyInternet = Label(inAppAd, "lbl_verifyInternet", "Verify your internet connection").gameObject;
 		inAppAdManager.lbl_loading = Label(inAppAd, "lbl_loading", "Loading").gameObject;
-		GameObject adRow = Prefab("LblAdOrder");
-		adRow.AddComponent<UIButton>();
-		adRow.AddComponent<MyInAppAdButtonManager>();
+		GameObject adRow = Prefab("LblAdOrder", typeof(UIButton), typeof(MyInAppAdButtonManager));
 		Label(adRow, "Order");
 		Label(adRow, "Name");
 		Label(adRow, "Description");
@@ -230,8 +218,7 @@ public static class Scene
 		GameObject endCategory = EndDialog<MyEndCategoryDialogBoxManager>(camera, "EndCategoryDialogBox", coinLabel, questionManager).gameObject;
 		GameObject endGame = EndDialog<MyEndGameDialogBoxManager>(camera, "EndGameDialogBox", coinLabel, questionManager).gameObject;
 
-		GameObject language = NewScreen(camera, "SelectLanguageDialogBox");
-		List(language);
+		GameObject language = NewListScreen(camera, "SelectLanguageDialogBox");
 		MySelectLanguageDialogBoxManager languageManager = language.AddComponent<MySelectLanguageDialogBoxManager>();
 		languageManager.CloseButton = Button(language, "CloseButton");
 		languageManager.EnglishButton_Prefab = Engine.MakePrefab(Button(null, "EnglishButton", "English"));

@@ -17,9 +17,6 @@ namespace UnityEngine
 		German,
 		French,
 		Italian,
-		Japanese,
-		Chinese,
-		Russian,
 		Unknown
 	}
 
@@ -35,8 +32,7 @@ namespace UnityEngine
 		{
 			{ "en", SystemLanguage.English }, { "es", SystemLanguage.Spanish }, { "ko", SystemLanguage.Korean },
 			{ "pt", SystemLanguage.Portuguese }, { "de", SystemLanguage.German }, { "fr", SystemLanguage.French },
-			{ "it", SystemLanguage.Italian }, { "ja", SystemLanguage.Japanese }, { "zh", SystemLanguage.Chinese },
-			{ "ru", SystemLanguage.Russian }
+			{ "it", SystemLanguage.Italian }
 		};
 
 		public static string persistentDataPath

@@ -22,11 +22,6 @@ namespace UnityEngine
 				Engine.destroyQueue.Add(obj);
 		}
 
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)(Object)Engine.Clone(original as GameObject, null);
-		}
-
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
 			return Engine.assets.OfType<T>().ToArray();
