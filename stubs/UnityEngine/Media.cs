@@ -18,14 +18,17 @@ namespace UnityEngine
 
 		public void AddField(string fieldName, string value)
 		{
-			Write("Content-Disposition: form-data; name=\"" + fieldName + "\"\r\n\r\n");
-			Write(value + "\r\n");
-			fieldNames.Add(fieldName);
+			Part(fieldName, string.Empty, Encoding.UTF8.GetBytes(value));
 		}
 
 		public void AddBinaryData(string fieldName, byte[] contents, string fileName)
 		{
-			Write("Content-Disposition: form-data; name=\"" + fieldName + "\"; filename=\"" + fileName + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
+			Part(fieldName, "; filename=\"" + fileName + "\"\r\nContent-Type: application/octet-stream", contents);
+		}
+
+		void Part(string fieldName, string headers, byte[] contents)
+		{
+			Write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + fieldName + "\"" + headers + "\r\n\r\n");
 			body.Write(contents, 0, contents.Length);
 			Write("\r\n");
 			fieldNames.Add(fieldName);
@@ -33,8 +36,6 @@ namespace UnityEngine
 
 		void Write(string text)
 		{
-			if (text.StartsWith("Content-Disposition"))
-				text = "--" + boundary + "\r\n" + text;
 			byte[] bytes = Encoding.UTF8.GetBytes(text);
 			body.Write(bytes, 0, bytes.Length);
 		}
