@@ -1,4 +1,5 @@
-// Stand-in for the Tapjoy SDK's Unity plug-in (TapjoyUnity.Tapjoy, TJPlacement): connects at once;
+// Stand-in for the Tapjoy SDK's Unity plug-in (TapjoyUnity.Tapjoy, TJPlacement): a connect answers
+// on the next frame, after every script's Start, as the real service answers after a round trip;
 // the currency balance is StubSettings.TapjoyBalance; no ad server is reachable, so placements get
 // no content unless StubSettings.Ads names "tapjoy"; then content is ready as soon as it is asked
 // for, and showing it starts a video that ends on the next frame. Nothing is drawn.
@@ -25,9 +26,11 @@ namespace TapjoyUnity {
 
 		public static void Connect()
 		{
-			connected = true;
-			Debug.Log("Tapjoy: connected");
-			OnConnectSuccess?.Invoke();
+			new GameObject("TapjoyConnect").AddComponent<TapjoyAnswer>().answer = () => {
+				connected = true;
+				Debug.Log("Tapjoy: connected");
+				OnConnectSuccess?.Invoke();
+			};
 		}
 
 		public static void ShowOffers()
@@ -49,25 +52,23 @@ namespace TapjoyUnity {
 		internal static void videoShown()
 		{
 			OnVideoStart?.Invoke();
-			new GameObject("TapjoyVideo").AddComponent<TapjoyVideoEnd>();
-		}
-
-		internal static void videoEnded()
-		{
-			OnVideoComplete?.Invoke();
+			new GameObject("TapjoyVideo").AddComponent<TapjoyAnswer>().answer = () => OnVideoComplete?.Invoke();
 		}
 	}
 
 	/// <summary>
-	/// Ends a shown video on the next frame, after ShowContent has returned: MyTapjoyManager marks
-	/// the video as paid only once ShowContent returns.
+	/// Answers on the next frame: a connect after every script's Start, and a shown video's end
+	/// after ShowContent has returned (MyTapjoyManager marks the video as paid only once ShowContent
+	/// returns).
 	/// </summary>
-	internal class TapjoyVideoEnd : MonoBehaviour {
+	internal class TapjoyAnswer : MonoBehaviour {
+
+		internal Action answer;
 
 		private void Update()
 		{
 			Destroy(gameObject);
-			Tapjoy.videoEnded();
+			answer();
 		}
 	}
 
