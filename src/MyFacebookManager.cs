@@ -6,6 +6,13 @@ public class MyFacebookManager : MonoBehaviour {
 	public UILabel TopBarCoinLabel;
     public UIButton FacebookAppShareButton;
 	
+	void Start() {
+		// A share already made keeps its button disabled across starts.
+		if (MyPlayerPrefsManager.loadIfSharedAppUsingFacebook() == 1) {
+			FacebookAppShareButton.isEnabled = false;
+		}
+	}
+	
     /// <summary>
     /// Each tap advances only one step: the first tap only initializes, whose callback goes on to
     /// login, whose callback goes on to the feed.
