@@ -1,4 +1,5 @@
-// The player's commands, one a line: tap NAME, swipe left|right|up|down, back, wait S, show, quit.
+// The player's commands, one a line: tap NAME, swipe left|right|up|down, back, wait S, pause, show,
+// quit.
 // One second of frames runs after each; the tests drive the same interpreter.
 using System;
 using System.IO;
@@ -40,6 +41,10 @@ public class Player
 				break;
 			case "wait":
 				Frames((int)Math.Round(double.Parse(argument, System.Globalization.CultureInfo.InvariantCulture) * FramesPerSecond));
+				break;
+			case "pause":
+				Engine.Broadcast("OnApplicationPause", true);
+				Engine.Broadcast("OnApplicationPause", false);
 				break;
 			case "show":
 				Show(GameObject.Find("UI Root"), 0);
