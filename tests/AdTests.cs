@@ -79,7 +79,7 @@ public class AdTests
 	}
 
 	[Fact]
-	public void FacebookShareGivesTenCoinsOnceAndScreenshotPostsAnImage()
+	public void FacebookShareGivesTenCoinsOnceAlsoAfterARestartAndScreenshotPostsAnImage()
 	{
 		using (GameRun game = new GameRun())
 		{
@@ -89,16 +89,18 @@ public class AdTests
 			string printed = game.Do("tap FacebookAppShareButton", "tap FacebookScreenshotButton");
 			Assert.Equal(31, GameRun.Coins);
 			Assert.Contains("FB.API me/photos POST image, message", printed);
+			using (GameRun second = game.Restart())
+			{
+				second.Do("tap CoinShopButton", "tap FacebookAppShareButton");
+				Assert.Equal(31, GameRun.Coins);
+			}
 		}
 	}
 
 	[Fact]
 	public void TapjoyConnectPaysTheBalanceOnceAndShowsTheNoticeWhenReady()
 	{
-		string dataPath;
-		using (GameRun first = new GameRun())
-			dataPath = first.DataPath;
-		using (GameRun game = new GameRun(dataPath, ads: "tapjoy", tapjoyBalance: 7))
+		using (GameRun game = new GameRun(ads: "tapjoy", tapjoyBalance: 7))
 		{
 			Assert.Equal(28, GameRun.Coins);
 			Assert.Contains("Tapjoy: shows NoticePlacement", game.Printed);
@@ -109,7 +111,7 @@ public class AdTests
 	}
 
 	[Fact]
-	public void MoreGamesListsTheServersAppsATapOpensTheirUrlAndOfflineShowsVerifyInternet()
+	public void MoreGamesListsTheServersAppsATapOpensTheirUrlAResumeReloadsAndOfflineShowsVerifyInternet()
 	{
 		string apps = Path.GetTempFileName();
 		File.WriteAllText(apps, "Tile Garden|Calm.|a.png|http://company.example/apps/a\nPaper Boats|Fold.|b.png|http://company.example/apps/b\n");
@@ -132,6 +134,9 @@ public class AdTests
 				Assert.Equal("Paper Boats", GameRun.Text(Grid + "/7001/Name"));
 				Assert.Contains("OpenURL http://company.example/apps/b", printed);
 				Assert.Null(GameRun.Find("lbl_verifyInternet"));
+				File.AppendAllText(apps, "Kite Days|Fly.|c.png|http://company.example/apps/c\n");
+				game.Do("pause");
+				Assert.Equal("Kite Days", GameRun.Text(Grid + "/7002/Name"));
 				Environment.SetEnvironmentVariable("STUB_OFFLINE", "1");
 				game.Do("back", "tap MoreGamesButton");
 				Assert.NotNull(GameRun.Find("lbl_verifyInternet"));
