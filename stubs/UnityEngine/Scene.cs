@@ -255,6 +255,11 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, routine);
 		}
 
+		public void StopAllCoroutines()
+		{
+			Engine.StopCoroutines(this);
+		}
+
 		public AudioSource audio
 		{
 			get { return GetComponent<AudioSource>(); }
