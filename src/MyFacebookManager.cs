@@ -31,14 +31,17 @@ public class MyFacebookManager : MonoBehaviour {
         }
     }
 	
+	/// <summary>
+	/// Initialization and login go on to the screenshot, never to the coin feed.
+	/// </summary>
 	public void FacebookAppShareScreenshot() {
-		Debug.Log("Facebook. FacebookAppShareForCoins");
+		Debug.Log("Facebook. FacebookAppShareScreenshot");
         if (!FB.IsInitialized) {
             Debug.Log("Facebook. if (!FB.IsInitialized)");
-            FacebookInitialize();
+            FB.Init(FacebookAppShareScreenshot, OnHideUnity, null);
         } else if (!FB.IsLoggedIn) {
             Debug.Log("Facebook. if (!FB.IsLoggedIn)");
-            FacebookLogin();
+            FB.Login("email", result => FacebookTakeScreenshot());
         } else {
             Debug.Log("Facebook. if (is Initialized and Logged)");
             StartCoroutine(TakeScreenshot());
@@ -132,6 +135,7 @@ public class MyFacebookManager : MonoBehaviour {
         tex.Apply();
 
         byte[] screenshot = tex.EncodeToPNG();
+        Destroy(tex);
 
         var wwwForm = new WWWForm();
         wwwForm.AddBinaryData("image", screenshot, "InteractiveConsole.png");

@@ -97,9 +97,13 @@ public class MyHintDialogBoxManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The OK path has no clickDisabled check, unlike Cancel, so it can fire more than once.
+	/// Returns early when the dialog is disabled, as Cancel does, so a double tap or a stale click
+	/// does nothing.
 	/// </summary>
 	private void OkButtonOnClick(GameObject go) {
+		if(clickDisabled)
+			return;
+		
 		clickDisabled = true;
         GameObject.Find("SoundManager").GetComponent<MySoundManager>().PlaySoundClick();
 		//delegate (calls function on the previous screen)

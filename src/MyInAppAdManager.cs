@@ -15,9 +15,11 @@ public class MyInAppAdManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Rows are cleared and reloaded each time the screen is shown, so stale entries never stay.
+	/// Rows are cleared and reloaded each time the screen is shown, so stale entries never stay; a
+	/// download still pending is stopped first, so its rows are not added too.
 	/// </summary>
 	private void OnEnable () {
+		StopAllCoroutines();
 		DestroyInAppAdButtons();
         if(IsThereInternetConnection()){
             lbl_verifyInternet.SetActive(false);

@@ -155,7 +155,7 @@ public class MyStartScreenManager : MonoBehaviour {
 
 		// Formatting and then parsing drops the seconds, so both dates go through the same format
 		// before they are compared.
-		sDateTimeNow = System.DateTime.Now.ToString (dateFormat);
+		sDateTimeNow = System.DateTime.Now.ToString (dateFormat, System.Globalization.CultureInfo.InvariantCulture);
 		dtNow = System.DateTime.ParseExact(sDateTimeNow, dateFormat, System.Globalization.CultureInfo.InvariantCulture);
 		sDateTimeLastFreeCoin = MyPlayerPrefsManager.loadLastFreeCoinDateTime ();
 

@@ -83,10 +83,13 @@ public class AdTests
 	{
 		using (GameRun game = new GameRun())
 		{
-			game.Do("back", "tap CoinShopButton", "tap FacebookAppShareButton");
+			string printed = game.Do("back", "tap CoinShopButton", "tap FacebookScreenshotButton");
+			Assert.Contains("FB.API me/photos POST image, message", printed);
+			Assert.Equal(21, GameRun.Coins);
+			game.Do("tap FacebookAppShareButton");
 			Assert.Equal(31, GameRun.Coins);
 			Assert.False(GameRun.Find("FacebookAppShareButton").GetComponent<UIButton>().isEnabled);
-			string printed = game.Do("tap FacebookAppShareButton", "tap FacebookScreenshotButton");
+			printed = game.Do("tap FacebookAppShareButton", "tap FacebookScreenshotButton");
 			Assert.Equal(31, GameRun.Coins);
 			Assert.Contains("FB.API me/photos POST image, message", printed);
 			using (GameRun second = game.Restart())
@@ -137,6 +140,11 @@ public class AdTests
 				File.AppendAllText(apps, "Kite Days|Fly.|c.png|http://company.example/apps/c\n");
 				game.Do("pause");
 				Assert.Equal("Kite Days", GameRun.Text(Grid + "/7002/Name"));
+				game.Do("back");
+				GameRun.Find("GameManager").GetComponent<MyScreensLoader>().OpenSpecificScreen(MyScreensEnum.InAppAdScreen);
+				UnityEngine.Engine.Broadcast("OnApplicationPause", false);
+				game.Do("wait 1");
+				Assert.Equal(3, GameRun.Find(Grid).transform.childCount);
 				Environment.SetEnvironmentVariable("STUB_OFFLINE", "1");
 				game.Do("back", "tap MoreGamesButton");
 				Assert.NotNull(GameRun.Find("lbl_verifyInternet"));
@@ -191,6 +199,12 @@ public class AdTests
 				Assert.Null(GameRun.Find("HintDialogBox"));
 			}
 			Assert.Equal(new[] { true, false }, answers);
+			loader.OpenDialogBox(MyScreensEnum.HintDialogBox);
+			UnityEngine.GameObject ok = GameRun.Find("OkButton");
+			UIEventListener.Get(ok).onClick(ok);
+			UIEventListener.Get(ok).onClick(ok);
+			game.Do("wait 1");
+			Assert.Equal(new[] { true, false, true }, answers);
 			loader.OpenDialogBox(MyScreensEnum.HelpDialogBox);
 			game.Do("tap /UI Root/Camera/HelpDialogBox/CloseButton");
 			Assert.Null(GameRun.Find("HelpDialogBox"));

@@ -13,7 +13,10 @@ public sealed class GameRun : IDisposable
 	readonly StringWriter output = new StringWriter();
 	readonly Player player;
 
-	public GameRun(string dataPath = null, string lang = "en_US.UTF-8", string ads = "", int tapjoyBalance = 0)
+	/// <summary>
+	/// culture: the device's culture for the scripts, e.g. "es-ES", where the engine's own is invariant.
+	/// </summary>
+	public GameRun(string dataPath = null, string lang = "en_US.UTF-8", string ads = "", int tapjoyBalance = 0, string culture = null)
 	{
 		DataPath = dataPath ?? Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"))).FullName;
 		Environment.SetEnvironmentVariable("STUB_DATA_PATH", DataPath);
@@ -24,6 +27,8 @@ public sealed class GameRun : IDisposable
 		StubSettings.Reset();
 		player = new Player(output);
 		Scene.Build();
+		if (culture != null)
+			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(culture);
 		player.Frames(30);
 	}
 

@@ -9,7 +9,7 @@ public class StartTests
 	[Fact]
 	public void FirstStartGivesCoinsCopiesDatabasesAndOpensStartScreen()
 	{
-		using (GameRun game = new GameRun(lang: "es_ES.UTF-8"))
+		using (GameRun game = new GameRun(lang: "es_ES.UTF-8", culture: "es-ES"))
 		{
 			Assert.Equal(21, GameRun.Coins);
 			Assert.True(File.Exists(Path.Combine(game.DataPath, "libgamestate.dll")));
