@@ -271,6 +271,7 @@ public static int GetPreviousStars(int category, int stage, int level)
          {
              result = 0;
          }
+         reader.Close();
          
          // This runs the same select a second time. The result is discarded and only closed by
          // CloseSqlConnection.
@@ -332,7 +333,7 @@ public static int LoadNumberOfLevelsFromDB(int category, int stage)
           MyDatabaseManager database = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE);
           // The where clause 1=1 matches every row.
           string query = "Delete from LASTPLAYLEVEL where 1=1" ;
-          database.ExecuteQuery(query);
+          database.ExecuteQuery(query).Close();
           query = "Insert into LASTPLAYLEVEL (category, stage, level)";
           query += " values (" + category + ", " + stage + ", " + level + ")";
           database.ExecuteQuery(query);
@@ -347,7 +348,7 @@ public static int LoadNumberOfLevelsFromDB(int category, int stage)
           // column.
           MyDatabaseManager database = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE);
           string query = "Delete from SolvedLevels where category=" + category + " and stage=" + stage + " and level=" + level;
-          database.ExecuteQuery(query);
+          database.ExecuteQuery(query).Close();
           query = "Insert into SolvedLevels (category, stage, level)";
           query += " values (" + category + ", " + stage + ", " + level + ")";
           database.ExecuteQuery(query);
@@ -390,7 +391,7 @@ public static int LoadNumberOfLevelsFromDB(int category, int stage)
           // GetNumberOfSolvedStagesFromDB stays exact.
           MyDatabaseManager database = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE);
           string query = "Delete from SolvedStages where category=" + category + " and stage=" + stage;
-          database.ExecuteQuery(query);
+          database.ExecuteQuery(query).Close();
           query = "Insert into SolvedStages (category, stage)";
           query += " values (" + category + ", " + stage + ")";
           database.ExecuteQuery(query);
@@ -448,7 +449,7 @@ public static int LoadNumberOfLevelsFromDB(int category, int stage)
         // Deleting before inserting keeps one row per category.
         MyDatabaseManager database = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE);
         string query = "Delete from SolvedCategories where category=" + category;
-        database.ExecuteQuery(query);
+        database.ExecuteQuery(query).Close();
         query = "Insert into SolvedCategories (category)";
         query += " values (" + category + ")";
         database.ExecuteQuery(query);

@@ -49,7 +49,7 @@ public class MyQuestionManager : MonoBehaviour
         MyDatabaseManager database = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_HINT);
 
         string SQLQuery = "Delete from optionsState where category=" + category + " and stage=" + stage + " and level=" + level;
-        database.ExecuteQuery(SQLQuery);
+        database.ExecuteQuery(SQLQuery).Close();
         
         SQLQuery = "Insert into optionsState (category, stage, level, options_states, options_answer_ids)";
         SQLQuery += " values (" + category + "," + stage + "," + level + ",'" + numberOfUsedHints + "','" + numberOfUsedHints + "')";
@@ -73,7 +73,7 @@ public class MyQuestionManager : MonoBehaviour
     {
         MyDatabaseManager msm = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE);
         string SQLQuery1 = "Delete from SolvedLevels where category=" + category + " and stage=" + stage + " and level=" + level;
-        msm.ExecuteQuery(SQLQuery1);
+        msm.ExecuteQuery(SQLQuery1).Close();
 
         SQLQuery1 = "Insert into SolvedLevels (category, stage, level, stars)";
         SQLQuery1 += " values (" + category + ", " + stage + ", " + level + ", " + stars + ")";
@@ -86,7 +86,7 @@ public class MyQuestionManager : MonoBehaviour
     {
         MyDatabaseManager msm = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE);
         string SQLQuery1 = "Delete from SolvedStages where category=" + category + " and stage=" + stage;
-        msm.ExecuteQuery(SQLQuery1);
+        msm.ExecuteQuery(SQLQuery1).Close();
 
         SQLQuery1 = "Insert into SolvedStages (category, stage)";
         SQLQuery1 += " values (" + category + ", " + stage + ")";
@@ -99,7 +99,7 @@ public class MyQuestionManager : MonoBehaviour
     {
         MyDatabaseManager msm = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE);
         string SQLQuery1 = "Delete from SolvedCategories where category=" + category;
-        msm.ExecuteQuery(SQLQuery1);
+        msm.ExecuteQuery(SQLQuery1).Close();
 
         SQLQuery1 = "Insert into SolvedCategories (category)";
         SQLQuery1 += " values (" + category + ")";
@@ -112,7 +112,7 @@ public class MyQuestionManager : MonoBehaviour
     {
         MyDatabaseManager msm = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE);
         string SQLQuery1 = "Delete from SolvedGames where game_name='Move the Blocks'";
-        msm.ExecuteQuery(SQLQuery1);
+        msm.ExecuteQuery(SQLQuery1).Close();
 
         SQLQuery1 = "Insert into SolvedGames (game_name)";
         SQLQuery1 += " values ('Move the Blocks')";

@@ -56,7 +56,7 @@ public class MyScreensLoader : MonoBehaviour
 
     public MyAdNetworkSelectManager AdNetworkSelectManager;
 
-    private MyScreensEnum CurrentScreen;
+    private MyScreensEnum CurrentScreen = MyScreensEnum.SplashScreen;
     private MyScreensEnum CurrentDialogBox;
 
     /// <summary>
@@ -437,15 +437,15 @@ public class MyScreensLoader : MonoBehaviour
 
     private void HideScreenWithAnimation(GameObject screen)
     {
-        // Runs a collection and unloads assets before each hide; every Texture2D found is then
-        // destroyed, so a texture still in use must be reloaded before it is drawn again.
+        // Runs a collection and unloads assets before each hide; the textures of the hidden
+        // screen are then destroyed, so that screen must reload them before it is drawn again.
         System.GC.Collect();
         Resources.UnloadUnusedAssets();
 
-        Texture2D[] textures = FindObjectsOfType<Texture2D>();
-        foreach (Texture2D texture in textures)
+        UITexture[] textures = screen.GetComponentsInChildren<UITexture>();
+        foreach (UITexture texture in textures)
         {
-            Destroy(texture);
+            Destroy(texture.mainTexture);
         }
        
         TweenAlpha animation = TweenAlpha.Begin(screen, 0.3f, 0f);
@@ -495,6 +495,8 @@ public class MyScreensLoader : MonoBehaviour
     {
         ToastMessage.SetActive(true);
         ToastMessage.GetComponentInChildren<UILabel>().text = message;
+        // An earlier toast's countdown is stopped, so it cannot fade this one out early.
+        StopAllCoroutines();
         StartCoroutine(this.AnimateToastMessage());
     }
 

@@ -35,13 +35,12 @@ public class MySwipeInputManager : MonoBehaviour {
 					} 
 					else 
 					{
-						// On the vertical axis any move that is not more than 80 pixels up,
-						// including a short tap, logs Down.
+						// A vertical move of 80 pixels or less, such as a tap, logs nothing either.
 						if (fp.y - lp.y < -80f) 
 						{
 							Debug.Log ("My Up");
 						}
-						else 
+						else if (fp.y - lp.y > 80f) 
 						{
 							Debug.Log ("My Down");
 						}
