@@ -49,7 +49,7 @@ public class MyEndCategoryDialogBoxManager : MonoBehaviour {
         if (!QuestionManager.VerifyIfSolvedCategoryFromDB())
         {
             QuestionManager.SaveNewSolvedCategoryToDB();
-            AmountOfReceivedCoins = 10;
+            AmountOfReceivedCoins = MyGameConstants.COIN_SOLVE_CATEGORY;
             // Coins are stored before the animation runs. The animation only replays the count up
             // on the top bar.
             MyPlayerPrefsManager.saveCoin(MyPlayerPrefsManager.loadCoin() + AmountOfReceivedCoins);

@@ -97,10 +97,11 @@ public class MyEndLevelDialogBoxManager : MonoBehaviour {
 
         StartCoroutine(ShowStars());
 
-        // Both branches set the award to 0, so finishing a level never adds coins here.
+        // A level pays COIN_SOLVE_LEVEL only the first time it is solved; that constant is 0, so
+        // finishing a level never adds coins here.
         if (!QuestionManager.VerifyIfSolvedLevelFromDB())
         { 
-            AmountOfReceivedCoins = 0;
+            AmountOfReceivedCoins = MyGameConstants.COIN_SOLVE_LEVEL;
             MyPlayerPrefsManager.saveCoin(MyPlayerPrefsManager.loadCoin() + AmountOfReceivedCoins);
         }
         else

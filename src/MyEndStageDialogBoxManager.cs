@@ -47,7 +47,7 @@ public class MyEndStageDialogBoxManager : MonoBehaviour {
         if (!QuestionManager.VerifyIfSolvedStageFromDB())
         {
             QuestionManager.SaveNewSolvedStageToDB();
-            AmountOfReceivedCoins = 5;
+            AmountOfReceivedCoins = MyGameConstants.COIN_SOLVE_STAGE;
             MyPlayerPrefsManager.saveCoin(MyPlayerPrefsManager.loadCoin() + AmountOfReceivedCoins);
             LabelCoin.text = AmountOfReceivedCoins.ToString(); ;
         }

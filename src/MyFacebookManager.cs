@@ -73,9 +73,9 @@ public class MyFacebookManager : MonoBehaviour {
         FB.Feed(
             
             string.Empty, // to 
-            "http://play.google.com/store/apps/details?id=com.dratavan.movetheblocks", // link 
+            MyGameConstants.APP_WEB_URL, // link 
             Localization.Get("AppName"), // name
-            "www.company.example", // caption
+            MyGameConstants.COMPANY_URL, // caption
             Localization.Get("AppDescription"), // description
             string.Empty, // picture
             string.Empty, // mediaSource

@@ -45,7 +45,7 @@ public class MyFlurryManager : MonoBehaviour {
 	
 	void Start () {
 		// start a session, whether or not app has just been installed, enable event callbacks	
-        FlurryAndroid.onStartSession( "YOUR_FLURRY_API_KEY", true, false );
+        FlurryAndroid.onStartSession( MyGameConstants.FLURRY_APP_API_KEY, true, false );
 	}
 	
 	/// <summary>
@@ -59,14 +59,14 @@ public class MyFlurryManager : MonoBehaviour {
 		
 		//force update onSpaceDidReceiveAd
 		isBannerVisible=false;
-		FlurryAndroid.fetchAdsForSpace("Move the Blocks - Banner",FlurryAdPlacement.BANNER_TOP);
+		FlurryAndroid.fetchAdsForSpace(MyGameConstants.FLURRY_ID_BANNER,FlurryAdPlacement.BANNER_TOP);
 	}
 	
 	public void ShowInterstitial()
 	{
 		//force update onSpaceDidReceiveAd
 		isInterstitialVisible=false;
-		FlurryAndroid.fetchAdsForSpace("Move the Blocks - Interstitial",FlurryAdPlacement.INTERSTITIAL_MAIN_VIEW);
+		FlurryAndroid.fetchAdsForSpace(MyGameConstants.FLURRY_ID_INTERSTITIAL,FlurryAdPlacement.INTERSTITIAL_MAIN_VIEW);
 	}
 
 	/// <summary>
@@ -74,13 +74,13 @@ public class MyFlurryManager : MonoBehaviour {
 	/// </summary>
 	public void PlayVideo()
 	{
-		FlurryAndroid.fetchAdsForSpace("Move the Blocks - Video",FlurryAdPlacement.INTERSTITIAL_MAIN_VIEW);
+		FlurryAndroid.fetchAdsForSpace(MyGameConstants.FLURRY_ID_VIDEO,FlurryAdPlacement.INTERSTITIAL_MAIN_VIEW);
 	}
 
 	public void DestroyBanner()
 	{
 		Debug.Log ("My Flurry DestroyBanner");
-		FlurryAndroid.removeAd("Move the Blocks - Banner");
+		FlurryAndroid.removeAd(MyGameConstants.FLURRY_ID_BANNER);
 	}
 
 	void adAvailableForSpaceEvent (string adSpace)
@@ -97,12 +97,12 @@ public class MyFlurryManager : MonoBehaviour {
 	{
 		Debug.Log( string.Format( "My Flurry adNotAvailableForSpaceEvent: {0}", adSpace ) );
 
-		if(adSpace.Equals("Move the Blocks - Banner")) 
+		if(adSpace.Equals(MyGameConstants.FLURRY_ID_BANNER)) 
 		{
 			AdNetworkSelectManager.GetComponent<MyAdNetworkSelectManager>().ShowBanner_TryAnother("flurry");
 			isBannerVisible = false;
 		}
-		else if(adSpace.Equals("Move the Blocks - Interstitial")) 
+		else if(adSpace.Equals(MyGameConstants.FLURRY_ID_INTERSTITIAL)) 
 		{
 			// The failed interstitial and video spaces are removed before asking another network,
 			// so a late Flurry ad does not show as well.
@@ -110,7 +110,7 @@ public class MyFlurryManager : MonoBehaviour {
 			AdNetworkSelectManager.GetComponent<MyAdNetworkSelectManager>().ShowInterstitial_TryAnother("flurry");
 			isInterstitialVisible = false;
 		}
-		else if(adSpace.Equals("Move the Blocks - Video")) 
+		else if(adSpace.Equals(MyGameConstants.FLURRY_ID_VIDEO)) 
 		{
 			FlurryAndroid.removeAd(adSpace);
 			VideoAdManager.ShowVideo_TryAnother("flurry");
@@ -127,18 +127,18 @@ public class MyFlurryManager : MonoBehaviour {
 		Debug.Log( string.Format( "My Flurry spaceDidFailToReceiveAdEvent: {0}", adSpace ) );
 
 		
-		if(adSpace.Equals("Move the Blocks - Banner")) 
+		if(adSpace.Equals(MyGameConstants.FLURRY_ID_BANNER)) 
 		{
 			AdNetworkSelectManager.GetComponent<MyAdNetworkSelectManager>().ShowBanner_TryAnother("flurry");
 			isBannerVisible = false;
 		}
-		else if(adSpace.Equals("Move the Blocks - Interstitial")) 
+		else if(adSpace.Equals(MyGameConstants.FLURRY_ID_INTERSTITIAL)) 
 		{
 			FlurryAndroid.removeAd(adSpace);
 			AdNetworkSelectManager.GetComponent<MyAdNetworkSelectManager>().ShowInterstitial_TryAnother("flurry");
 			isInterstitialVisible = false;
 		}
-		else if(adSpace.Equals("Move the Blocks - Video")) 
+		else if(adSpace.Equals(MyGameConstants.FLURRY_ID_VIDEO)) 
 		{
 			FlurryAndroid.removeAd(adSpace);
 			VideoAdManager.ShowVideo_TryAnother("flurry");
@@ -150,27 +150,27 @@ public class MyFlurryManager : MonoBehaviour {
 	{
 		Debug.Log( string.Format( "My Flurry spaceDidReceiveAdEvent: {0}", adSpace ) );
 
-		if(adSpace.Equals("Move the Blocks - Banner")) 
+		if(adSpace.Equals(MyGameConstants.FLURRY_ID_BANNER)) 
 		{
 			if(!isBannerVisible)
 			{
 				// The last argument is a timeout in milliseconds, 1000 here.
-				FlurryAndroid.displayAd("Move the Blocks - Banner",FlurryAdPlacement.BANNER_TOP,1000);
+				FlurryAndroid.displayAd(MyGameConstants.FLURRY_ID_BANNER,FlurryAdPlacement.BANNER_TOP,1000);
 				isBannerVisible = true;
 			}
 			
 		}
-		else if(adSpace.Equals("Move the Blocks - Interstitial")) 
+		else if(adSpace.Equals(MyGameConstants.FLURRY_ID_INTERSTITIAL)) 
 		{
 			if(!isInterstitialVisible)
 			{
-				FlurryAndroid.displayAd("Move the Blocks - Interstitial",FlurryAdPlacement.INTERSTITIAL_MAIN_VIEW,1000);
+				FlurryAndroid.displayAd(MyGameConstants.FLURRY_ID_INTERSTITIAL,FlurryAdPlacement.INTERSTITIAL_MAIN_VIEW,1000);
 				isInterstitialVisible = true;
 			}
 		}
-		else if(adSpace.Equals("Move the Blocks - Video")) 
+		else if(adSpace.Equals(MyGameConstants.FLURRY_ID_VIDEO)) 
 		{
-			FlurryAndroid.displayAd("Move the Blocks - Video",FlurryAdPlacement.INTERSTITIAL_MAIN_VIEW,1000);
+			FlurryAndroid.displayAd(MyGameConstants.FLURRY_ID_VIDEO,FlurryAdPlacement.INTERSTITIAL_MAIN_VIEW,1000);
 		}
 		
 	}

@@ -424,7 +424,7 @@ public class MyScreensLoader : MonoBehaviour
         // Every screen shown increments a stored counter; at 70 or more an interstitial is shown
         // and the counter restarts at 1, so after the first one an ad appears once per 70 shows.
         int countForInterstitial = MyPlayerPrefsManager.loadCountForInterstitial();
-        if (countForInterstitial >= 70)
+        if (countForInterstitial >= MyGameConstants.ADMOB_NUMBER_SCREENS_FOR_INTERSTITIAL)
         {
             AdNetworkSelectManager.ShowInterstitial();
             MyPlayerPrefsManager.saveCountForInterstitial(1);

@@ -162,7 +162,7 @@ public class MyStartScreenManager : MonoBehaviour {
 		// With no saved date, as on a first run, a coin is given at once.
 		if(sDateTimeLastFreeCoin.Equals(string.Empty))
 		{
-			MyPlayerPrefsManager.saveCoin (quant + 1);
+			MyPlayerPrefsManager.saveCoin (quant + MyGameConstants.COIN_FREE_PER_DAY);
 			MyPlayerPrefsManager.saveLastFreeCoinDateTime(sDateTimeNow);
 			
 			return true;
@@ -172,7 +172,7 @@ public class MyStartScreenManager : MonoBehaviour {
 
 		if (dtLastFreeCoin.Date < dtNow.Date)
 		{
-			MyPlayerPrefsManager.saveCoin (quant + 1);
+			MyPlayerPrefsManager.saveCoin (quant + MyGameConstants.COIN_FREE_PER_DAY);
 			MyPlayerPrefsManager.saveLastFreeCoinDateTime(sDateTimeNow);
 			
 			return true;

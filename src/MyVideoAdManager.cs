@@ -68,11 +68,11 @@ public class MyVideoAdManager : MonoBehaviour {
 	public void giveCoinsForPlayingVideo()
 	{
 		int coinQuant = MyPlayerPrefsManager.loadCoin ();
-		MyPlayerPrefsManager.saveCoin(coinQuant + 1);
+		MyPlayerPrefsManager.saveCoin(coinQuant + MyGameConstants.COIN_WATCH_VIDEO);
 		
 		if (TopBarCoinLabel != null && TopBarCoinLabel.enabled == true)
 		{
-			TopBarCoinLabel.text = (coinQuant + 1).ToString();
+			TopBarCoinLabel.text = (coinQuant + MyGameConstants.COIN_WATCH_VIDEO).ToString();
 		}
 
 		// The daily play count goes up only when coins are paid, so failed videos do not count
@@ -122,7 +122,7 @@ public class MyVideoAdManager : MonoBehaviour {
 		int videoPlayTimes = MyPlayerPrefsManager.loadVideoPlayTimes();
 
 		// Counts 0, 1 and 2 allow a play; the fourth request on the same day is refused.
-		if (videoPlayTimes < 3)
+		if (videoPlayTimes < MyGameConstants.MAX_VIDEO_PLAY_PER_DAY)
 		{
 			return true;
 		}

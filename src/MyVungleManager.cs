@@ -10,7 +10,7 @@ public class MyVungleManager : MonoBehaviour {
 
 	private void Start()
 	{
-		VungleAndroid.init("YOUR_VUNGLE_APP_ID");
+		VungleAndroid.init(MyGameConstants.VUNGLE_APP_ID);
 	}
 
 	private void OnEnable()
