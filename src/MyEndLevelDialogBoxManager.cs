@@ -49,7 +49,7 @@ public class MyEndLevelDialogBoxManager : MonoBehaviour {
 	void CalculateStars(){
 		// Percent of moves above the minimum. With count 13 and min_steps 10, it gives 30, which
 		// earns 2 stars. Zero min_steps gives infinity or NaN, and both land on 1 star.
-		float valueToStar = ((float) QuestionManager.count/ (float)QuestionManager.min_steps) * 100f - 100f;
+		float valueToStar = ((float) QuestionManager.count/ QuestionManager.min_steps) * 100f - 100f;
 		
 		if (valueToStar < 30){
 			stars = 3;

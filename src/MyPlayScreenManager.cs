@@ -329,13 +329,13 @@ public class MyPlayScreenManager : MonoBehaviour {
 				switch(tileGrid[col-1, row-1])
 				{
 				case 1:
-					newObject = NGUITools.AddChild( Grid, Tile_Normal ) as GameObject;
+					newObject = NGUITools.AddChild( Grid, Tile_Normal );
 					break;
 				case 2:
-					newObject = NGUITools.AddChild( Grid, Tile_Blocked ) as GameObject;
+					newObject = NGUITools.AddChild( Grid, Tile_Blocked );
 					break;
 				case 3:
-					newObject = NGUITools.AddChild( Grid, Tile_Arrive )as GameObject;
+					newObject = NGUITools.AddChild( Grid, Tile_Arrive );
 					break;
 				}
 				
@@ -364,7 +364,7 @@ public class MyPlayScreenManager : MonoBehaviour {
 				GameObject newObject=null;
 				if(blockGrid[col-1, row-1])
 				{
-					newObject = NGUITools.AddChild( Block_Container, Block ) as GameObject;
+					newObject = NGUITools.AddChild( Block_Container, Block );
 					// Block names carry their current one-based cell and are renamed on every
 					// move, so the name always matches blockGrid.
 					newObject.name = "block"+(col).ToString()+":"+row.ToString();

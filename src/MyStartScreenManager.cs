@@ -248,8 +248,7 @@ public class MyStartScreenManager : MonoBehaviour {
 	private bool IsSoundEnabled()
 	{
 		// A missing key reads as 0, so sound is on by default.
-		int a = PlayerPrefs.GetInt ("soundVolume");
-		if (a == (int)(-100)) 
+		if (MyPlayerPrefsManager.loadSoundVolume () == -100) 
 		{
 			return false;
 		}
