@@ -90,8 +90,7 @@ public class MySearchAlgorithm : MonoBehaviour
 
   		while (queue.Count > 0)
   		{
-  			bool[,] x = new bool[numCols, numRows];
-			x = queue.Dequeue();
+  			bool[,] x = queue.Dequeue();
             popIndex = queueIdex.Dequeue();
 			// A goal is found when every type-3 tile holds a block.
 			if (Solved(x, tileGrid))
@@ -145,8 +144,7 @@ public class MySearchAlgorithm : MonoBehaviour
 				// Every move shifts all blocks at once; a state already in Visitado is skipped,
 				// which keeps the search finite. The membership check is a linear scan, so cost
 				// grows with the square of states seen.
-				bool[,] playfield = new bool[numCols, numRows];
-				playfield = CreateGameStateLeft(x, tileGrid);
+				bool[,] playfield = CreateGameStateLeft(x, tileGrid);
 				if (!ExistInList(Visitado, playfield))
 				{
 					Visitado.Add(playfield);

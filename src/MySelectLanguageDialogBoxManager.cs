@@ -86,18 +86,14 @@ public class MySelectLanguageDialogBoxManager : MonoBehaviour {
 		}
 		clickDisabled = true;
 
-		GameObject soundManager = GameObject.Find ("SoundManager");
-		MySoundManager mySoundManager = soundManager.GetComponent<MySoundManager>();
-		mySoundManager.PlaySoundClick ();
+		GameObject.Find ("SoundManager").GetComponent<MySoundManager>().PlaySoundClick ();
 
 		// The language is set both for the running session and in saved prefs, so the choice holds
 		// after a restart.
 		Localization.language = "English";
 		MyPlayerPrefsManager.saveLanguage ("English");
 
-		GameObject gameManager = GameObject.Find("GameManager");
-		MyScreensLoader myScreensLoader = gameManager.GetComponent<MyScreensLoader>();
-		myScreensLoader.GoBack ();
+		GameObject.Find("GameManager").GetComponent<MyScreensLoader>().GoBack ();
 	}
 
 	private void SpanishButtonOnClick(GameObject go)
@@ -109,16 +105,12 @@ public class MySelectLanguageDialogBoxManager : MonoBehaviour {
 		}
 		clickDisabled = true;
 		
-		GameObject soundManager = GameObject.Find ("SoundManager");
-		MySoundManager mySoundManager = soundManager.GetComponent<MySoundManager>();
-		mySoundManager.PlaySoundClick ();
+		GameObject.Find ("SoundManager").GetComponent<MySoundManager>().PlaySoundClick ();
 
 		Localization.language = "Spanish";
 		MyPlayerPrefsManager.saveLanguage ("Spanish");
 
-		GameObject gameManager = GameObject.Find("GameManager");
-		MyScreensLoader myScreensLoader = gameManager.GetComponent<MyScreensLoader>();
-		myScreensLoader.GoBack ();
+		GameObject.Find("GameManager").GetComponent<MyScreensLoader>().GoBack ();
 	}
 
 	private void KoreanButtonOnClick(GameObject go)
@@ -130,16 +122,12 @@ public class MySelectLanguageDialogBoxManager : MonoBehaviour {
 		}
 		clickDisabled = true;
 		
-		GameObject soundManager = GameObject.Find ("SoundManager");
-		MySoundManager mySoundManager = soundManager.GetComponent<MySoundManager>();
-		mySoundManager.PlaySoundClick ();
+		GameObject.Find ("SoundManager").GetComponent<MySoundManager>().PlaySoundClick ();
 
 		Localization.language = "Korean";
 		MyPlayerPrefsManager.saveLanguage ("Korean");
 
-		GameObject gameManager = GameObject.Find("GameManager");
-		MyScreensLoader myScreensLoader = gameManager.GetComponent<MyScreensLoader>();
-		myScreensLoader.GoBack ();
+		GameObject.Find("GameManager").GetComponent<MyScreensLoader>().GoBack ();
 	}
 
 	private void PortugueseButtonOnClick(GameObject go)
@@ -151,16 +139,12 @@ public class MySelectLanguageDialogBoxManager : MonoBehaviour {
 		}
 		clickDisabled = true;
 		
-		GameObject soundManager = GameObject.Find ("SoundManager");
-		MySoundManager mySoundManager = soundManager.GetComponent<MySoundManager>();
-		mySoundManager.PlaySoundClick ();
+		GameObject.Find ("SoundManager").GetComponent<MySoundManager>().PlaySoundClick ();
 
 		Localization.language = "Portuguese";
 		MyPlayerPrefsManager.saveLanguage ("Portuguese");
 		
-		GameObject gameManager = GameObject.Find("GameManager");
-		MyScreensLoader myScreensLoader = gameManager.GetComponent<MyScreensLoader>();
-		myScreensLoader.GoBack ();
+		GameObject.Find("GameManager").GetComponent<MyScreensLoader>().GoBack ();
 	}
 
 	private void GermanButtonOnClick(GameObject go)
@@ -172,16 +156,12 @@ public class MySelectLanguageDialogBoxManager : MonoBehaviour {
 		}
 		clickDisabled = true;
 		
-		GameObject soundManager = GameObject.Find ("SoundManager");
-		MySoundManager mySoundManager = soundManager.GetComponent<MySoundManager>();
-		mySoundManager.PlaySoundClick ();
+		GameObject.Find ("SoundManager").GetComponent<MySoundManager>().PlaySoundClick ();
 
 		Localization.language = "German";
 		MyPlayerPrefsManager.saveLanguage ("German");
 		
-		GameObject gameManager = GameObject.Find("GameManager");
-		MyScreensLoader myScreensLoader = gameManager.GetComponent<MyScreensLoader>();
-		myScreensLoader.GoBack ();
+		GameObject.Find("GameManager").GetComponent<MyScreensLoader>().GoBack ();
 	}
 
 	private void FrenchButtonOnClick(GameObject go)
@@ -193,16 +173,12 @@ public class MySelectLanguageDialogBoxManager : MonoBehaviour {
 		}
 		clickDisabled = true;
 		
-		GameObject soundManager = GameObject.Find ("SoundManager");
-		MySoundManager mySoundManager = soundManager.GetComponent<MySoundManager>();
-		mySoundManager.PlaySoundClick ();
+		GameObject.Find ("SoundManager").GetComponent<MySoundManager>().PlaySoundClick ();
 
 		Localization.language = "French";
 		MyPlayerPrefsManager.saveLanguage ("French");
 		
-		GameObject gameManager = GameObject.Find("GameManager");
-		MyScreensLoader myScreensLoader = gameManager.GetComponent<MyScreensLoader>();
-		myScreensLoader.GoBack ();
+		GameObject.Find("GameManager").GetComponent<MyScreensLoader>().GoBack ();
 	}
 
 	private void ItalianButtonOnClick(GameObject go)
@@ -214,16 +190,12 @@ public class MySelectLanguageDialogBoxManager : MonoBehaviour {
 		}
 		clickDisabled = true;
 		
-		GameObject soundManager = GameObject.Find ("SoundManager");
-		MySoundManager mySoundManager = soundManager.GetComponent<MySoundManager>();
-		mySoundManager.PlaySoundClick ();
+		GameObject.Find ("SoundManager").GetComponent<MySoundManager>().PlaySoundClick ();
 
 		Localization.language = "Italian";
 		MyPlayerPrefsManager.saveLanguage ("Italian");
 		
-		GameObject gameManager = GameObject.Find("GameManager");
-		MyScreensLoader myScreensLoader = gameManager.GetComponent<MyScreensLoader>();
-		myScreensLoader.GoBack ();
+		GameObject.Find("GameManager").GetComponent<MyScreensLoader>().GoBack ();
 	}
 
 	private void CloseButtonOnClick(GameObject go)
@@ -235,13 +207,9 @@ public class MySelectLanguageDialogBoxManager : MonoBehaviour {
 		}
 		clickDisabled = true;
 		
-		GameObject soundManager = GameObject.Find ("SoundManager");
-		MySoundManager mySoundManager = soundManager.GetComponent<MySoundManager>();
-		mySoundManager.PlaySoundClick ();
+		GameObject.Find ("SoundManager").GetComponent<MySoundManager>().PlaySoundClick ();
 
-		GameObject gameManager = GameObject.Find("GameManager");
-		MyScreensLoader myScreensLoader = gameManager.GetComponent<MyScreensLoader>();
-		myScreensLoader.GoBack ();
+		GameObject.Find("GameManager").GetComponent<MyScreensLoader>().GoBack ();
 	}
 
 }

@@ -61,9 +61,7 @@ public class MyStartScreenManager : MonoBehaviour {
 
 	private void ContinueButtonOnClick(GameObject receivedGO)
 	{
-		GameObject soundManager = GameObject.Find ("SoundManager");
-		MySoundManager mySoundManager = soundManager.GetComponent<MySoundManager>();
-		mySoundManager.PlaySoundClick ();
+		GameObject.Find ("SoundManager").GetComponent<MySoundManager>().PlaySoundClick ();
 
 		// Elements 0, 1 and 2 are taken as category, stage and level, so the array needs at least
 		// three entries.
@@ -73,17 +71,13 @@ public class MyStartScreenManager : MonoBehaviour {
 		MyPlayerPrefsManager.saveStageToPlay (lastPlayedLevel [1]);
 		MyPlayerPrefsManager.saveLevelToPlay (lastPlayedLevel [2]);
 
-		GameObject gameManager = GameObject.Find("GameManager");
-		MyScreensLoader myScreensLoader = gameManager.GetComponent<MyScreensLoader>();
-		myScreensLoader.OpenSpecificScreen (MyScreensEnum.PlayScreen);
+		GameObject.Find("GameManager").GetComponent<MyScreensLoader>().OpenSpecificScreen (MyScreensEnum.PlayScreen);
 		
 	}
 	
 	private void StartButtonOnClick(GameObject receivedGO)
 	{
-		GameObject soundManager = GameObject.Find ("SoundManager");
-		MySoundManager mySoundManager = soundManager.GetComponent<MySoundManager>();
-		mySoundManager.PlaySoundClick ();
+		GameObject.Find ("SoundManager").GetComponent<MySoundManager>().PlaySoundClick ();
 
 		// A player with fewer than three solved levels in category 1, stage 1 is sent into the
 		// tutorial level, not the category list.
@@ -94,40 +88,28 @@ public class MyStartScreenManager : MonoBehaviour {
 			MyPlayerPrefsManager.saveIfTutorial (1);
 			MyPlayerPrefsManager.saveLevelToPlay(MyDatabaseManager.loadLastPlayLevelFromDB(1, 1));
 
-			GameObject gameManager = GameObject.Find ("GameManager");
-			MyScreensLoader myScreensLoader = gameManager.GetComponent<MyScreensLoader> ();
-			myScreensLoader.OpenSpecificScreen (MyScreensEnum.PlayScreen);
+			GameObject.Find ("GameManager").GetComponent<MyScreensLoader> ().OpenSpecificScreen (MyScreensEnum.PlayScreen);
 		} 
 		else 
 		{
 			MyPlayerPrefsManager.saveIfTutorial(0);
 
-			GameObject gameManager = GameObject.Find ("GameManager");
-			MyScreensLoader myScreensLoader = gameManager.GetComponent<MyScreensLoader> ();
-			myScreensLoader.OpenSpecificScreen (MyScreensEnum.ChooseCategoryScreen);
+			GameObject.Find ("GameManager").GetComponent<MyScreensLoader> ().OpenSpecificScreen (MyScreensEnum.ChooseCategoryScreen);
 		}
 	}
 
 	private void MoreGamesButtonOnClick(GameObject receivedGO)
 	{
-		GameObject soundManager = GameObject.Find ("SoundManager");
-		MySoundManager mySoundManager = soundManager.GetComponent<MySoundManager>();
-		mySoundManager.PlaySoundClick ();
+		GameObject.Find ("SoundManager").GetComponent<MySoundManager>().PlaySoundClick ();
 		
-		GameObject gameManager = GameObject.Find("GameManager");
-		MyScreensLoader myScreensLoader = gameManager.GetComponent<MyScreensLoader>();
-		myScreensLoader.OpenSpecificScreen (MyScreensEnum.InAppAdScreen);
+		GameObject.Find("GameManager").GetComponent<MyScreensLoader>().OpenSpecificScreen (MyScreensEnum.InAppAdScreen);
 	}
 
 	private void SelectLanguageButtonOnClick(GameObject receivedGO)
 	{
-		GameObject soundManager = GameObject.Find ("SoundManager");
-		MySoundManager mySoundManager = soundManager.GetComponent<MySoundManager>();
-		mySoundManager.PlaySoundClick ();
+		GameObject.Find ("SoundManager").GetComponent<MySoundManager>().PlaySoundClick ();
 		
-		GameObject gameManager = GameObject.Find("GameManager");
-		MyScreensLoader myScreensLoader = gameManager.GetComponent<MyScreensLoader>();
-		myScreensLoader.OpenDialogBox (MyScreensEnum.SelectLanguageDialogBox);
+		GameObject.Find("GameManager").GetComponent<MyScreensLoader>().OpenDialogBox (MyScreensEnum.SelectLanguageDialogBox);
 	}
 
 	void Start()
@@ -189,13 +171,9 @@ public class MyStartScreenManager : MonoBehaviour {
 
 	private void CoinShopButtonOnClick(GameObject receivedGO)
 	{
-		GameObject soundManager = GameObject.Find ("SoundManager");
-		MySoundManager mySoundManager = soundManager.GetComponent<MySoundManager>();
-		mySoundManager.PlaySoundClick ();
+		GameObject.Find ("SoundManager").GetComponent<MySoundManager>().PlaySoundClick ();
 
-		GameObject gameManager = GameObject.Find("GameManager");
-		MyScreensLoader myScreensLoader = gameManager.GetComponent<MyScreensLoader>();
-		myScreensLoader.OpenDialogBox (MyScreensEnum.CoinShopDialogBox);
+		GameObject.Find("GameManager").GetComponent<MyScreensLoader>().OpenDialogBox (MyScreensEnum.CoinShopDialogBox);
 	}
 
 	private void ApplySoundConfig()
@@ -236,10 +214,8 @@ public class MyStartScreenManager : MonoBehaviour {
 
 		MyPlayerPrefsManager.saveSoundVolume (0);
 
-		GameObject soundManager = GameObject.Find ("SoundManager");
-		MySoundManager mySoundManager = soundManager.GetComponent<MySoundManager>();
 		// The click sound plays only after the listener is unpaused, or it would not be heard.
-		mySoundManager.PlaySoundClick ();
+		GameObject.Find ("SoundManager").GetComponent<MySoundManager>().PlaySoundClick ();
 		
 		SoundOnButton.SetActive (true);
 		SoundOffButton.SetActive (false);

@@ -28,24 +28,16 @@ public class MyTopBarManager : MonoBehaviour {
 	
 	private void BackButtonOnClick(GameObject receivedObj)
 	{
-		GameObject soundManager = GameObject.Find ("SoundManager");
-		MySoundManager mySoundManager = soundManager.GetComponent<MySoundManager>();
-		mySoundManager.PlaySoundClick ();
+		GameObject.Find ("SoundManager").GetComponent<MySoundManager>().PlaySoundClick ();
 		
-		GameObject gameManager = GameObject.Find("GameManager");
-		MyScreensLoader myScreensLoader = gameManager.GetComponent<MyScreensLoader>();
-		myScreensLoader.GoBack ();
+		GameObject.Find("GameManager").GetComponent<MyScreensLoader>().GoBack ();
 	}
 
 	private void CoinShopButtonOnClick(GameObject receivedObj)
 	{
-		GameObject soundManager = GameObject.Find ("SoundManager");
-		MySoundManager mySoundManager = soundManager.GetComponent<MySoundManager>();
-		mySoundManager.PlaySoundClick ();
+		GameObject.Find ("SoundManager").GetComponent<MySoundManager>().PlaySoundClick ();
 		
-		GameObject gameManager = GameObject.Find("GameManager");
-		MyScreensLoader myScreensLoader = gameManager.GetComponent<MyScreensLoader>();
-		myScreensLoader.OpenDialogBox (MyScreensEnum.CoinShopDialogBox);
+		GameObject.Find("GameManager").GetComponent<MyScreensLoader>().OpenDialogBox (MyScreensEnum.CoinShopDialogBox);
 	}
 
 }

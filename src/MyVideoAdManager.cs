@@ -37,16 +37,12 @@ public class MyVideoAdManager : MonoBehaviour {
 			}
 			else if(String.Equals(from, "tapjoy"))
 			{
-				GameObject gameManager = GameObject.Find ("GameManager");
-				MyScreensLoader myScreensLoader = gameManager.GetComponent<MyScreensLoader> ();
-				myScreensLoader.OpenToastMessage (Localization.Get("AdColonyTryTomorrow"));
+				GameObject.Find ("GameManager").GetComponent<MyScreensLoader> ().OpenToastMessage (Localization.Get("AdColonyTryTomorrow"));
 			}
 		}
 		else
 		{
-			GameObject gameManager = GameObject.Find ("GameManager");
-			MyScreensLoader myScreensLoader = gameManager.GetComponent<MyScreensLoader> ();
-			myScreensLoader.OpenToastMessage (Localization.Get("AdColonyTryTomorrow"));
+			GameObject.Find ("GameManager").GetComponent<MyScreensLoader> ().OpenToastMessage (Localization.Get("AdColonyTryTomorrow"));
 		}
 	}
 	
@@ -58,9 +54,7 @@ public class MyVideoAdManager : MonoBehaviour {
 		}
 		else
 		{
-			GameObject gameManager = GameObject.Find ("GameManager");
-			MyScreensLoader myScreensLoader = gameManager.GetComponent<MyScreensLoader> ();
-			myScreensLoader.OpenToastMessage (Localization.Get("AdColonyTryTomorrow"));
+			GameObject.Find ("GameManager").GetComponent<MyScreensLoader> ().OpenToastMessage (Localization.Get("AdColonyTryTomorrow"));
 
 		}
 	}
