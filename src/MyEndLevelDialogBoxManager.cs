@@ -183,16 +183,16 @@ public class MyEndLevelDialogBoxManager : MonoBehaviour {
 	/// <summary>
 	/// Scales the star up from 0, overshoots to 1.2 at 70% of the 0.7 s tween, then settles at 1.
 	/// </summary>
-	private void ShowStarWithPopupAnimation(GameObject screen)
+	private void ShowStarWithPopupAnimation(GameObject star)
     {
-		screen.SetActive(true);
+		star.SetActive(true);
 		
 		AnimationCurve curveToStart = new AnimationCurve(
 			new Keyframe(0f, 0f, 0f, 1f),
 			new Keyframe(0.7f, 1.2f, 1f, 1f),
 			new Keyframe(1f, 1f, 1f, 0f));
 		
-		TweenScale tween = TweenScale.Begin(screen, 0.7f, new Vector3(1f, 1f, 1f));
+		TweenScale tween = TweenScale.Begin(star, 0.7f, new Vector3(1f, 1f, 1f));
 		tween.from = new Vector3(0f, 0f, 0f);
 		tween.method = UITweener.Method.BounceIn;
 		tween.animationCurve = curveToStart;

@@ -83,7 +83,7 @@ public class MyFacebookManager : MonoBehaviour {
             string.Empty, // actionLink
             string.Empty, // reference
             null, // properties
-            GiveCoinsForFacebookAppShare // callback
+            FacebookFeedCallback // callback
             );
 		
 		// The label shows the same sum that was saved, e.g. 35 stored plus 10 shows 45.
@@ -107,7 +107,7 @@ public class MyFacebookManager : MonoBehaviour {
         FacebookFeed();
     }
 	
-	private void GiveCoinsForFacebookAppShare(FBResult response) {
+	private void FacebookFeedCallback(FBResult response) {
 	}
 	
 	private void OnHideUnity(bool isGameShown) {

@@ -86,7 +86,7 @@ public class MyGameConstants {
 	public const int PREFIX_ANSWER_BLANK_SPACE_ID = 4000;
 	public const int PREFIX_STAGE_BUTTON_ID = 5000;
 	public const int PREFIX_LEVEL_BUTTON_ID = 6000;
-	public const int PREFIX_IP_APP_AD_ID = 7000;
+	public const int PREFIX_IN_APP_AD_ID = 7000;
 	
 	/// <summary>
 	/// Set at startup from persistentDataPath; anything opening a database before

@@ -90,7 +90,7 @@ public class MyInAppAdManager : MonoBehaviour {
 		{
 			GameObject newInstance = NGUITools.AddChild (parentGrid,LblAdOrder_Prefab);
 			// Rows are named 7000, 7001 and so on.
-			newInstance.name = (MyGameConstants.PREFIX_IP_APP_AD_ID+i).ToString();
+			newInstance.name = (MyGameConstants.PREFIX_IN_APP_AD_ID+i).ToString();
 			
       		MyInAppAdButtonManager myInAppAdButtonManager = newInstance.GetComponent<MyInAppAdButtonManager>();
 			myInAppAdButtonManager.appOrder = (i+1).ToString();

@@ -241,11 +241,11 @@ public class MyPlayScreenManager : MonoBehaviour {
 	/// </summary>
 	private void LoadQuestionManagerFromDB()
 	{
-		int category_letter = MyPlayerPrefsManager.loadCategoryToPlay();
+		int category_number = MyPlayerPrefsManager.loadCategoryToPlay();
 		int stage_number = MyPlayerPrefsManager.loadStageToPlay();
 		int level_number = MyPlayerPrefsManager.loadLevelToPlay();
-		MyDatabaseManager.SaveLastPlayLevelToDB(category_letter, stage_number, level_number);
-		QuestionManager.loadQuestion(category_letter, stage_number, level_number);	
+		MyDatabaseManager.SaveLastPlayLevelToDB(category_number, stage_number, level_number);
+		QuestionManager.loadQuestion(category_number, stage_number, level_number);	
 	}
 	bool IsTrue(string str)
 	{
@@ -513,11 +513,11 @@ public class MyPlayScreenManager : MonoBehaviour {
 					
 					
 					string tileToSearch = "tile"+(col-1).ToString()+":"+row.ToString();
-					GameObject toMove = Grid.transform.FindChild(tileToSearch).gameObject;
+					GameObject targetTile = Grid.transform.FindChild(tileToSearch).gameObject;
 					
 					string blockToSearch = "block"+(col).ToString()+":"+row.ToString();
-					GameObject toAlmostMove = Block_Container.transform.FindChild(blockToSearch).gameObject;
-					toAlmostMove.name = "block"+(col-1).ToString()+":"+row.ToString();
+					GameObject blockToMove = Block_Container.transform.FindChild(blockToSearch).gameObject;
+					blockToMove.name = "block"+(col-1).ToString()+":"+row.ToString();
 					blockGrid[col-2,row-1]= true;
 					blockGrid[col-1,row-1] = false;
 					
@@ -525,15 +525,15 @@ public class MyPlayScreenManager : MonoBehaviour {
 					
 					// The tween only animates; blockGrid is already updated, so the logical state
 					// runs ahead of the visuals.
-					TweenPosition.Begin(toAlmostMove,secondsAnimationBlock,toMove.transform.localPosition);
+					TweenPosition.Begin(blockToMove,secondsAnimationBlock,targetTile.transform.localPosition);
 					if(tileGrid[col-2,row-1] == 3)
 					{
-						toAlmostMove.GetComponent<MyBlockManager>().Arrived = true;
+						blockToMove.GetComponent<MyBlockManager>().Arrived = true;
 					}
 					else
 					{
 						
-						toAlmostMove.GetComponent<MyBlockManager>().Arrived = false;
+						blockToMove.GetComponent<MyBlockManager>().Arrived = false;
 					}
 					ifMove=true;
 				}
@@ -541,7 +541,7 @@ public class MyPlayScreenManager : MonoBehaviour {
 			}
 			
 		}
-		// A swipe that moves nothing cancels the increment in ExecuteVerityAnswer, so the count
+		// A swipe that moves nothing cancels the increment in ExecuteVerifyAnswer, so the count
 		// stays the same.
 		if(!ifMove)
 		{
@@ -553,7 +553,7 @@ public class MyPlayScreenManager : MonoBehaviour {
 			UnityEngine.GameObject.Find("SoundManager").GetComponent<MySoundManager>().PlaySoundSlide();
 		}
 
-		StartCoroutine(ExecuteVerityAnswer());
+		StartCoroutine(ExecuteVerifyAnswer());
 	}
 	/// <summary>
 	/// Same rule as MoveBlocksLeft with rows scanned from the top edge downward.
@@ -570,22 +570,22 @@ public class MyPlayScreenManager : MonoBehaviour {
 					
 					
 					string tileToSearch = "tile"+col.ToString()+":"+(row-1).ToString();
-					GameObject toMove = Grid.transform.FindChild(tileToSearch).gameObject;
+					GameObject targetTile = Grid.transform.FindChild(tileToSearch).gameObject;
 					
 					string blockToSearch = "block"+col.ToString()+":"+(row).ToString();
-					GameObject toAlmostMove = Block_Container.transform.FindChild(blockToSearch).gameObject;
-					toAlmostMove.name = "block"+(col).ToString()+":"+(row-1).ToString();
+					GameObject blockToMove = Block_Container.transform.FindChild(blockToSearch).gameObject;
+					blockToMove.name = "block"+(col).ToString()+":"+(row-1).ToString();
 					blockGrid[col-1,row-2]= true;
 					blockGrid[col-1,row-1] = false;
 					
-					TweenPosition.Begin(toAlmostMove,secondsAnimationBlock,toMove.transform.localPosition);
+					TweenPosition.Begin(blockToMove,secondsAnimationBlock,targetTile.transform.localPosition);
 					if(tileGrid[col-1,row-2] == 3)
 					{
-						toAlmostMove.GetComponent<MyBlockManager>().Arrived = true;
+						blockToMove.GetComponent<MyBlockManager>().Arrived = true;
 					}
 					else
 					{
-						toAlmostMove.GetComponent<MyBlockManager>().Arrived = false;
+						blockToMove.GetComponent<MyBlockManager>().Arrived = false;
 					}
 					ifMove=true;
 				}
@@ -604,7 +604,7 @@ public class MyPlayScreenManager : MonoBehaviour {
 		}
 		
 		
-		StartCoroutine(ExecuteVerityAnswer());
+		StartCoroutine(ExecuteVerifyAnswer());
 	}
 	/// <summary>
 	/// Scans each row from the right edge leftward, so the block nearest the right wall is
@@ -622,25 +622,25 @@ public class MyPlayScreenManager : MonoBehaviour {
 					
 					
 					string tileToSearch = "tile"+(col+1).ToString()+":"+row.ToString();
-					GameObject toMove = Grid.transform.FindChild(tileToSearch).gameObject;
+					GameObject targetTile = Grid.transform.FindChild(tileToSearch).gameObject;
 					
 					string blockToSearch = "block"+(col).ToString()+":"+row.ToString();
-					GameObject toAlmostMove = Block_Container.transform.FindChild(blockToSearch).gameObject;
-					toAlmostMove.name = "block"+(col+1).ToString()+":"+row.ToString();
+					GameObject blockToMove = Block_Container.transform.FindChild(blockToSearch).gameObject;
+					blockToMove.name = "block"+(col+1).ToString()+":"+row.ToString();
 					blockGrid[col,row-1]= true;
 					blockGrid[col-1,row-1] = false;
 					
 					
 					
 					
-					TweenPosition.Begin(toAlmostMove,secondsAnimationBlock,toMove.transform.localPosition);
+					TweenPosition.Begin(blockToMove,secondsAnimationBlock,targetTile.transform.localPosition);
 					if(tileGrid[col,row-1] == 3)
 					{
-						toAlmostMove.GetComponent<MyBlockManager>().Arrived = true;
+						blockToMove.GetComponent<MyBlockManager>().Arrived = true;
 					}
 					else
 					{
-						toAlmostMove.GetComponent<MyBlockManager>().Arrived = false;
+						blockToMove.GetComponent<MyBlockManager>().Arrived = false;
 					}
 					ifMove=true;
 				}
@@ -657,7 +657,7 @@ public class MyPlayScreenManager : MonoBehaviour {
 			
 			UnityEngine.GameObject.Find("SoundManager").GetComponent<MySoundManager>().PlaySoundSlide();
 		}
-		StartCoroutine(ExecuteVerityAnswer());
+		StartCoroutine(ExecuteVerifyAnswer());
 	}
 	/// <summary>
 	/// Scans each column from the bottom edge upward, mirroring MoveBlocksRight.
@@ -674,24 +674,24 @@ public class MyPlayScreenManager : MonoBehaviour {
 					
 					
 					string tileToSearch = "tile"+col.ToString()+":"+(row+1).ToString();
-					GameObject toMove = Grid.transform.FindChild(tileToSearch).gameObject;
+					GameObject targetTile = Grid.transform.FindChild(tileToSearch).gameObject;
 					
 					string blockToSearch = "block"+(col).ToString()+":"+row.ToString();
-					GameObject toAlmostMove = Block_Container.transform.FindChild(blockToSearch).gameObject;
-					toAlmostMove.name = "block"+(col).ToString()+":"+(row+1).ToString();
+					GameObject blockToMove = Block_Container.transform.FindChild(blockToSearch).gameObject;
+					blockToMove.name = "block"+(col).ToString()+":"+(row+1).ToString();
 					blockGrid[col-1,row]= true;
 					blockGrid[col-1,row-1] = false;
 					
 					
-					TweenPosition.Begin(toAlmostMove,secondsAnimationBlock,toMove.transform.localPosition);
+					TweenPosition.Begin(blockToMove,secondsAnimationBlock,targetTile.transform.localPosition);
 					
 					if(tileGrid[col-1,row] == 3)
 					{
-						toAlmostMove.GetComponent<MyBlockManager>().Arrived = true;
+						blockToMove.GetComponent<MyBlockManager>().Arrived = true;
 					}
 					else
 					{
-						toAlmostMove.GetComponent<MyBlockManager>().Arrived = false;
+						blockToMove.GetComponent<MyBlockManager>().Arrived = false;
 					}
 					ifMove=true;
 				}
@@ -711,7 +711,7 @@ public class MyPlayScreenManager : MonoBehaviour {
 			UnityEngine.GameObject.Find("SoundManager").GetComponent<MySoundManager>().PlaySoundSlide();
 		}
 		
-		StartCoroutine(ExecuteVerityAnswer());
+		StartCoroutine(ExecuteVerifyAnswer());
 	}
 	
 	bool isBusy;
@@ -719,7 +719,7 @@ public class MyPlayScreenManager : MonoBehaviour {
 	/// Always adds one to the count; the move methods subtract one first when nothing moved. On a
 	/// solve it waits one tween length so the last block lands before the dialog.
 	/// </summary>
-	private IEnumerator ExecuteVerityAnswer()
+	private IEnumerator ExecuteVerifyAnswer()
 	{
 		QuestionManager.count++;
 		CountLabel.text = QuestionManager.count.ToString();

@@ -22,15 +22,15 @@ public class MyQuestionManager : MonoBehaviour
         stage = temp_stage;
         level = temp_level;
 
-        MyDatabaseManager msm = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_QUESTION);
+        MyDatabaseManager database = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_QUESTION);
 
         //Query all matrix
         string SQLQuery = "Select * from QUESTION where category=" + category + " and stage=" + stage + " and level=" + level;
-        SqliteDataReader dr = msm.ExecuteQuery(SQLQuery);
+        SqliteDataReader reader = database.ExecuteQuery(SQLQuery);
            
-        dr.Read();
-        question = dr["question"].ToString();
-        min_steps = int.Parse(dr["min_steps"].ToString());
+        reader.Read();
+        question = reader["question"].ToString();
+        min_steps = int.Parse(reader["min_steps"].ToString());
         
         string[] linePath = question.Split('|');
         string[] rowPath = linePath[0].Split(':');
@@ -38,8 +38,8 @@ public class MyQuestionManager : MonoBehaviour
         numCols = rowPath.Length;
         numRows = linePath.Length;
         
-        dr.Close();
-        msm.CloseSqlConnection();
+        reader.Close();
+        database.CloseSqlConnection();
         
         previous_stars = MyDatabaseManager.GetPreviousStars(category, stage, level);
     }
@@ -71,67 +71,67 @@ public class MyQuestionManager : MonoBehaviour
 
     public void SaveNewSolvedLevelToDB(int stars)
     {
-        MyDatabaseManager msm = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE);
-        string SQLQuery1 = "Delete from SolvedLevels where category=" + category + " and stage=" + stage + " and level=" + level;
-        msm.ExecuteQuery(SQLQuery1).Close();
+        MyDatabaseManager database = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE);
+        string SQLQuery = "Delete from SolvedLevels where category=" + category + " and stage=" + stage + " and level=" + level;
+        database.ExecuteQuery(SQLQuery).Close();
 
-        SQLQuery1 = "Insert into SolvedLevels (category, stage, level, stars)";
-        SQLQuery1 += " values (" + category + ", " + stage + ", " + level + ", " + stars + ")";
-        msm.ExecuteQuery(SQLQuery1);
+        SQLQuery = "Insert into SolvedLevels (category, stage, level, stars)";
+        SQLQuery += " values (" + category + ", " + stage + ", " + level + ", " + stars + ")";
+        database.ExecuteQuery(SQLQuery);
 
-        msm.CloseSqlConnection();
+        database.CloseSqlConnection();
     }
 
     public void SaveNewSolvedStageToDB()
     {
-        MyDatabaseManager msm = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE);
-        string SQLQuery1 = "Delete from SolvedStages where category=" + category + " and stage=" + stage;
-        msm.ExecuteQuery(SQLQuery1).Close();
+        MyDatabaseManager database = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE);
+        string SQLQuery = "Delete from SolvedStages where category=" + category + " and stage=" + stage;
+        database.ExecuteQuery(SQLQuery).Close();
 
-        SQLQuery1 = "Insert into SolvedStages (category, stage)";
-        SQLQuery1 += " values (" + category + ", " + stage + ")";
-        msm.ExecuteQuery(SQLQuery1);
+        SQLQuery = "Insert into SolvedStages (category, stage)";
+        SQLQuery += " values (" + category + ", " + stage + ")";
+        database.ExecuteQuery(SQLQuery);
 
-        msm.CloseSqlConnection();
+        database.CloseSqlConnection();
     }
 
     public void SaveNewSolvedCategoryToDB()
     {
-        MyDatabaseManager msm = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE);
-        string SQLQuery1 = "Delete from SolvedCategories where category=" + category;
-        msm.ExecuteQuery(SQLQuery1).Close();
+        MyDatabaseManager database = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE);
+        string SQLQuery = "Delete from SolvedCategories where category=" + category;
+        database.ExecuteQuery(SQLQuery).Close();
 
-        SQLQuery1 = "Insert into SolvedCategories (category)";
-        SQLQuery1 += " values (" + category + ")";
-        msm.ExecuteQuery(SQLQuery1);
+        SQLQuery = "Insert into SolvedCategories (category)";
+        SQLQuery += " values (" + category + ")";
+        database.ExecuteQuery(SQLQuery);
 
-        msm.CloseSqlConnection();
+        database.CloseSqlConnection();
     }
 
     public void SaveNewSolvedGameToDB()
     {
-        MyDatabaseManager msm = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE);
-        string SQLQuery1 = "Delete from SolvedGames where game_name='Move the Blocks'";
-        msm.ExecuteQuery(SQLQuery1).Close();
+        MyDatabaseManager database = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE);
+        string SQLQuery = "Delete from SolvedGames where game_name='Move the Blocks'";
+        database.ExecuteQuery(SQLQuery).Close();
 
-        SQLQuery1 = "Insert into SolvedGames (game_name)";
-        SQLQuery1 += " values ('Move the Blocks')";
-        msm.ExecuteQuery(SQLQuery1);
+        SQLQuery = "Insert into SolvedGames (game_name)";
+        SQLQuery += " values ('Move the Blocks')";
+        database.ExecuteQuery(SQLQuery);
 
-        msm.CloseSqlConnection();
+        database.CloseSqlConnection();
     }
 
     public bool VerifyIfSolvedLevelFromDB()
     {
-        MyDatabaseManager msm = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE);
+        MyDatabaseManager database = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE);
         
         string SQLQuery = "Select COUNT(*) as NumberOfRows from SolvedLevels where category=" + category + " and stage=" + stage + " and level=" + level;
-        SqliteDataReader dr = msm.ExecuteQuery(SQLQuery);
-        dr.Read();
-        int n = int.Parse(dr["NumberOfRows"].ToString());
+        SqliteDataReader reader = database.ExecuteQuery(SQLQuery);
+        reader.Read();
+        int n = int.Parse(reader["NumberOfRows"].ToString());
 
-        dr.Close();
-        msm.CloseSqlConnection();
+        reader.Close();
+        database.CloseSqlConnection();
 
         if (n > 0)
         {
@@ -142,15 +142,15 @@ public class MyQuestionManager : MonoBehaviour
     
     public bool VerifyIfSolvedStageFromDB()
     {
-        MyDatabaseManager msm = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE);
+        MyDatabaseManager database = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE);
         
         string SQLQuery = "Select COUNT(*) as NumberOfRows from SolvedStages where category=" + category + " and stage=" + stage;
-        SqliteDataReader dr = msm.ExecuteQuery(SQLQuery);
-        dr.Read();
-        int n = int.Parse(dr["NumberOfRows"].ToString());
+        SqliteDataReader reader = database.ExecuteQuery(SQLQuery);
+        reader.Read();
+        int n = int.Parse(reader["NumberOfRows"].ToString());
 
-        dr.Close();
-        msm.CloseSqlConnection();
+        reader.Close();
+        database.CloseSqlConnection();
 
         if (n > 0)
         {
@@ -161,15 +161,15 @@ public class MyQuestionManager : MonoBehaviour
     
     public bool VerifyIfSolvedCategoryFromDB()
     {
-        MyDatabaseManager msm = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE);
+        MyDatabaseManager database = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE);
         
         string SQLQuery = "Select COUNT(*) as NumberOfRows from SolvedCategories where category=" + category;
-        SqliteDataReader dr = msm.ExecuteQuery(SQLQuery);
-        dr.Read();
-        int n = int.Parse(dr["NumberOfRows"].ToString());
+        SqliteDataReader reader = database.ExecuteQuery(SQLQuery);
+        reader.Read();
+        int n = int.Parse(reader["NumberOfRows"].ToString());
 
-        dr.Close();
-        msm.CloseSqlConnection();
+        reader.Close();
+        database.CloseSqlConnection();
 
         if (n > 0)
         {
@@ -180,15 +180,15 @@ public class MyQuestionManager : MonoBehaviour
 
     public bool VerifyIfSolvedGameFromDB()
     {
-        MyDatabaseManager msm = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE);
+        MyDatabaseManager database = new MyDatabaseManager(MyGameConstants.DB_CONNECTION_STRING_FILE_GAMESTATE);
 
         string SQLQuery = "Select COUNT(*) as NumberOfRows from SolvedGames";
-        SqliteDataReader dr = msm.ExecuteQuery(SQLQuery);
-        dr.Read();
-        int n = int.Parse(dr["NumberOfRows"].ToString());
+        SqliteDataReader reader = database.ExecuteQuery(SQLQuery);
+        reader.Read();
+        int n = int.Parse(reader["NumberOfRows"].ToString());
 
-        dr.Close();
-        msm.CloseSqlConnection();
+        reader.Close();
+        database.CloseSqlConnection();
 
         if (n > 0)
         {

@@ -61,7 +61,7 @@ public class MySearchAlgorithm : MonoBehaviour
        	}
        	
        	Queue<bool[,]> queue = new Queue<bool[,]>();
-		Queue<int> queueIdex = new Queue<int>();
+		Queue<int> queueIndex = new Queue<int>();
 		
 		// Visitado, parentList, idList and moveList run in parallel: entry k holds the state,
 		// parent id, own id and the move that produced node k.
@@ -71,7 +71,7 @@ public class MySearchAlgorithm : MonoBehaviour
 		List<string> moveList = new List<string>();
   
 		queue.Clear();
-  		queueIdex.Clear();
+  		queueIndex.Clear();
   		Visitado.Clear();
   		idList.Clear();
   		moveList.Clear();
@@ -81,7 +81,7 @@ public class MySearchAlgorithm : MonoBehaviour
 		int popIndex = 0;
 
 		queue.Enqueue(blockGrid);
-		queueIdex.Enqueue(newIndex);
+		queueIndex.Enqueue(newIndex);
 		Visitado.Add(blockGrid);
 		parentList.Add(parent);
 		idList.Add(newIndex);
@@ -90,10 +90,10 @@ public class MySearchAlgorithm : MonoBehaviour
 
   		while (queue.Count > 0)
   		{
-  			bool[,] x = queue.Dequeue();
-            popIndex = queueIdex.Dequeue();
+  			bool[,] state = queue.Dequeue();
+            popIndex = queueIndex.Dequeue();
 			// A goal is found when every type-3 tile holds a block.
-			if (Solved(x, tileGrid))
+			if (Solved(state, tileGrid))
 			{
 				string moveToReturn = string.Empty;
 				// The lists are unwound from the end back to the dequeued node's id, then up the
@@ -119,7 +119,7 @@ public class MySearchAlgorithm : MonoBehaviour
 				while (Visitado.Count > 0)
 				{
 					string move = moveList[moveList.Count - 1];
-					int Parent = parentList[parentList.Count - 1];
+					int parentOfNode = parentList[parentList.Count - 1];
 					int currentNode = idList[idList.Count - 1];
 					Visitado.RemoveAt(Visitado.Count - 1);
 					moveList.RemoveAt(moveList.Count - 1);
@@ -132,7 +132,7 @@ public class MySearchAlgorithm : MonoBehaviour
 
 					if (currentNode == parentToReturn)
 					{
-						parentToReturn = Parent;
+						parentToReturn = parentOfNode;
 						moveToReturn = move;
 					}
 				}
@@ -144,48 +144,48 @@ public class MySearchAlgorithm : MonoBehaviour
 				// Every move shifts all blocks at once; a state already in Visitado is skipped,
 				// which keeps the search finite. The membership check is a linear scan, so cost
 				// grows with the square of states seen.
-				bool[,] playfield = CreateGameStateLeft(x, tileGrid);
+				bool[,] playfield = CreateGameStateLeft(state, tileGrid);
 				if (!ExistInList(Visitado, playfield))
 				{
 					Visitado.Add(playfield);
 					queue.Enqueue(playfield);
-            		queueIdex.Enqueue(newIndex);
+            		queueIndex.Enqueue(newIndex);
 					parentList.Add(parent);
 					idList.Add(newIndex);
 					moveList.Add("left");
 					newIndex++;
 				}
 
-				playfield = CreateGameStateRight(x, tileGrid);
+				playfield = CreateGameStateRight(state, tileGrid);
 				if (!ExistInList(Visitado, playfield))
 				{
 					Visitado.Add(playfield);
 					queue.Enqueue(playfield);
-            		queueIdex.Enqueue(newIndex);
+            		queueIndex.Enqueue(newIndex);
 					parentList.Add(parent);
 					idList.Add(newIndex);
 					moveList.Add("right");
 					newIndex++;
 				}
 				
-				playfield = CreateGameStateUp(x, tileGrid);
+				playfield = CreateGameStateUp(state, tileGrid);
 				if (!ExistInList(Visitado, playfield))
 				{
 					Visitado.Add(playfield);
 					queue.Enqueue(playfield);
-					queueIdex.Enqueue(newIndex);
+					queueIndex.Enqueue(newIndex);
 					parentList.Add(parent);
 					idList.Add(newIndex);
 					moveList.Add("up");
 					newIndex++;
 				}
 				
-				playfield = CreateGameStateDown(x, tileGrid);
+				playfield = CreateGameStateDown(state, tileGrid);
 				if (!ExistInList(Visitado, playfield))
 				{
 					Visitado.Add(playfield);
 					queue.Enqueue(playfield);
-					queueIdex.Enqueue(newIndex);
+					queueIndex.Enqueue(newIndex);
 					parentList.Add(parent);
 					idList.Add(newIndex);
 					moveList.Add("down");
