@@ -53,7 +53,7 @@ public class MyEndCategoryDialogBoxManager : MonoBehaviour {
             // Coins are stored before the animation runs. The animation only replays the count up
             // on the top bar.
             MyPlayerPrefsManager.saveCoin(MyPlayerPrefsManager.loadCoin() + AmountOfReceivedCoins);
-            LabelCoin.text = AmountOfReceivedCoins.ToString(); ;
+            LabelCoin.text = AmountOfReceivedCoins.ToString();
         }
         else
         {

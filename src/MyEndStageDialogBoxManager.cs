@@ -49,7 +49,7 @@ public class MyEndStageDialogBoxManager : MonoBehaviour {
             QuestionManager.SaveNewSolvedStageToDB();
             AmountOfReceivedCoins = MyGameConstants.COIN_SOLVE_STAGE;
             MyPlayerPrefsManager.saveCoin(MyPlayerPrefsManager.loadCoin() + AmountOfReceivedCoins);
-            LabelCoin.text = AmountOfReceivedCoins.ToString(); ;
+            LabelCoin.text = AmountOfReceivedCoins.ToString();
         }
         else
         {
